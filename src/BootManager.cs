@@ -1,0 +1,49 @@
+/*
+ * Boot scene: sets the save-encryption keys, requests the interstitial and a hidden banner unless
+ * ads were removed, starts Tnk Ad on Korean devices, loads sounds, then opens MenuScene.
+ */
+using UnityEngine;
+
+public class BootManager : MonoBehaviour {
+
+	void Start () {
+
+		//private key 설정 ( 혹시 모를 우회방지를 위해서..)
+		EncryptedPlayerPrefs.keys = new string[5];
+		// Keys are assigned before the first EncryptedPlayerPrefs read below.
+		EncryptedPlayerPrefs.keys[0] = "PREFS_KEY_0_PLACEHOLDER";
+		EncryptedPlayerPrefs.keys[1] = "PREFS_KEY_1_PLACEHOLDER";
+		EncryptedPlayerPrefs.keys[2] = "PREFS_KEY_2_PLACEHOLDER";
+		EncryptedPlayerPrefs.keys[3] = "PREFS_KEY_3_PLACEHOLDER";
+		EncryptedPlayerPrefs.keys[4] = "PREFS_KEY_4_PLACEHOLDER";
+
+		//광고제거가 불린적없다면
+		int isRemoveAds = EncryptedPlayerPrefs.GetInt( "RemoveAds" , 0 );
+		if( isRemoveAds == 0 ){
+			//인터스티셜 광고받음
+			AdmobManager.Instance.RequestInterstitial();
+
+			//배너광고 받음
+			AdmobManager.Instance.RequestBanner();
+			// The banner loads hidden and is shown from elsewhere.
+			AdmobManager.Instance.bannerView.Hide();
+		}
+
+
+
+		//한국어라면 TnkAdPluginMsgObj 필요
+		if( Application.systemLanguage.ToString() == "Korean" )
+		{
+			TnkAd.Plugin.Instance.initInstance();              
+			TnkAd.Plugin.Instance.setUserName(SystemInfo.deviceUniqueIdentifier);
+		}
+
+		//사운드 초기화
+		SoundManager.Instance.LoadSounds();
+
+		// Runs last, after all setup; AdmobManager outlives the scene change through
+		// DontDestroyOnLoad.
+		Application.LoadLevel("MenuScene");
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UsedKeyManager : MonoBehaviour {
+
+	public UsedKeyManager() {}
+
+	void Start () {}
+
+	void Update () {}
+}
