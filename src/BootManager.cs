@@ -11,11 +11,11 @@ public class BootManager : MonoBehaviour {
 		//private key 설정 ( 혹시 모를 우회방지를 위해서..)
 		EncryptedPlayerPrefs.keys = new string[5];
 		// Keys are assigned before the first EncryptedPlayerPrefs read below.
-		EncryptedPlayerPrefs.keys[0] = "PREFS_KEY_0_PLACEHOLDER";
-		EncryptedPlayerPrefs.keys[1] = "PREFS_KEY_1_PLACEHOLDER";
-		EncryptedPlayerPrefs.keys[2] = "PREFS_KEY_2_PLACEHOLDER";
-		EncryptedPlayerPrefs.keys[3] = "PREFS_KEY_3_PLACEHOLDER";
-		EncryptedPlayerPrefs.keys[4] = "PREFS_KEY_4_PLACEHOLDER";
+		EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_0";
+		EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_1";
+		EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_2";
+		EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_3";
+		EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_4";
 
 		//광고제거가 불린적없다면
 		int isRemoveAds = EncryptedPlayerPrefs.GetInt( "RemoveAds" , 0 );

@@ -404,6 +404,8 @@ public class CharacterManager : MonoBehaviour {
 	public void Stop()
 	{
 		SetState(CharState.READY);
+
+		CheckState();
 	}
 
 
@@ -870,6 +872,7 @@ public class CharacterManager : MonoBehaviour {
 			GameManager.Instance.CloseShop();
 		}
 		SetState(CharState.DEAD);
+		CheckState();
 		GameManager.Instance.AddDeath();
 
 		objMiniHpBar.SetActive(false);
@@ -1168,6 +1171,11 @@ public class CharacterManager : MonoBehaviour {
 		if(OptionManager.Instance.GetMoveType() == 0)
 		{
 			return;
+		}
+
+		if (GetState() == CharState.MOVE)
+		{
+			Stop();
 		}
 	}
 

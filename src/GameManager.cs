@@ -395,11 +395,11 @@ public class GameManager : MonoBehaviour {
                 if(EncryptedPlayerPrefs.keys == null)
                 {
                         EncryptedPlayerPrefs.keys = new string[5];
-                        EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_1";
-                        EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_2";
-                        EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_3";
-                        EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_4";
-                        EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_5";
+                        EncryptedPlayerPrefs.keys[0] = "KEY_PLACEHOLDER_0";
+                        EncryptedPlayerPrefs.keys[1] = "KEY_PLACEHOLDER_1";
+                        EncryptedPlayerPrefs.keys[2] = "KEY_PLACEHOLDER_2";
+                        EncryptedPlayerPrefs.keys[3] = "KEY_PLACEHOLDER_3";
+                        EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_4";
                 }
 
                 // Init Object Pool
@@ -518,6 +518,15 @@ public class GameManager : MonoBehaviour {
                         return temp;
                 });
 
+                foodPool = new ObjectPool<GameObject>(10, () =>
+                {
+                        GameObject temp = Instantiate(objFood) as GameObject;
+                        temp.transform.parent = stagePool.transform;
+                        temp.transform.localScale = ObjectSize;
+                        temp.SetActive(false);
+                        return temp;
+                });
+
                 fireballPool = new ObjectPool<GameObject>(15, () =>
                 {
                         GameObject temp = Instantiate(objFireball) as GameObject;
@@ -582,6 +591,7 @@ public class GameManager : MonoBehaviour {
 		LoadMonsterData(CSVReader.SplitCsvGrid(this.monDB.text));
 		LoadItemData(CSVReader.SplitCsvGrid(this.itemDB.text));
 		LoadCharacterData(CSVReader.SplitCsvGrid(this.characterDB.text));
+		LoadFoodData(CSVReader.SplitCsvGrid(this.foodDB.text));
 		LoadArtifact();
 		LoadTutorialState();
 
@@ -1515,6 +1525,21 @@ public class GameManager : MonoBehaviour {
 
         public void PickupFood(Vector3 pos, int type, int subType = 0)
         {
+                FoodProperty food = foodArray[GetFoodID(type, subType)];
+                objTempFood = foodPool.pop();
+                foodPos = pos;
+                foodPos.z = -3;
+                objTempFood.transform.localPosition = foodPos;
+                objTempFood.GetComponent<Renderer>().material.mainTexture = food.foodTexture;
+                objTempFood.GetComponent<FoodManager>().SetScore(food.score);
+                objTempFood.GetComponent<FoodManager>().SetState(FoodManager.FoodState.MOVE);
+                objTempFood.GetComponent<FoodManager>().UpdateSpeed();
+                objTempFood.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                objTempFood.GetComponent<Rigidbody>().useGravity = true;
+                objTempFood.SetActive(true);
+                power.x = 0f;
+                power.y = 100f;
+                objTempFood.GetComponent<Rigidbody>().AddForce(power);
         }
 
         int GetFoodID(int type, int subType)
@@ -2932,6 +2957,9 @@ public class GameManager : MonoBehaviour {
         // Grade
         public void AddGradeCount()
         {
+                GradeCount++;
+                EncryptedPlayerPrefs.SetInt("gradeCount", GradeCount);
+                UpdateGrade();
         }
 
         public int GetGradeCount()
@@ -3011,6 +3039,7 @@ public class GameManager : MonoBehaviour {
 
         private void GradeChangedMessage()
         {
+                DisplayError(Grade, 2f);
         }
 
         // Score

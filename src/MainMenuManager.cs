@@ -186,8 +186,7 @@ public class MainMenuManager : MonoBehaviour
 			}
 			else if(objOptionPanel.activeSelf)
 			{
-				objOptionPanel.SetActive(false);
-				objMenu.SetActive(true);
+				CloseOption();
 			}
 			else if(objModePanel.activeSelf)
 			{
@@ -616,6 +615,7 @@ public class MainMenuManager : MonoBehaviour
 	{
 		objDialogExit.SetActive(false);
 		TnkAd.Plugin.Instance.prepareInterstitialAd("exit_full_banner", "testhandler");
+		Application.Quit();
 	}
 	
 	public void CancelExit()

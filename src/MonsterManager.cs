@@ -403,7 +403,7 @@ public class MonsterManager : MonoBehaviour {
 		position.z = -5;
 		objSkillEffect.transform.position = position;
 		
-		FxManager.Instance.StartCoroutine(FxManager.Instance.PushGO("FX_Ghost", objSkillEffect, 1.1f));
+		FxManager.Instance.StartCoroutine(FxManager.Instance.PushGO(mon_name == "Red Dragon" ? "FX_BossDeath" : "FX_Ghost", objSkillEffect, 1.1f));
 	}
 	
 	private void DropGem() {
@@ -523,7 +523,7 @@ public class MonsterManager : MonoBehaviour {
 	}
 	
 	private int GetKnockbackChance() {
-		int chance = 10 + CharacterManager.Instance.weaponOption2 + GameManager.Instance.artifactAbility.kockbackRate;
+		int chance = 10 + CharacterManager.Instance.weaponOption1 + GameManager.Instance.artifactAbility.kockbackRate;
 		
 		if(GameManager.Instance.isEliteMode) {
 			chance = chance + CharacterManager.Instance.glovesOption1;

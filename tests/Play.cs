@@ -49,6 +49,14 @@ public sealed class Play : IDisposable
 
     public string Pref(string key) { return EncryptedPlayerPrefs.GetString(key, null); }
 
+    /// <summary>Saves values as the game saves them (after the boot has set the keys).</summary>
+    public void Save(params string[] keyValues)
+    {
+        for (int i = 0; i < keyValues.Length; i += 2) EncryptedPlayerPrefs.SetString(keyValues[i], keyValues[i + 1]);
+    }
+
+    public static T Find<T>(string name) where T : Component { return Active(name)?.GetComponent<T>(); }
+
     public static readonly string[] NewStoryKnight =
     {
         "seconds 1", "call MainMenuManager ClickNewGame", "call MainMenuManager StoryNewGame",

@@ -30,6 +30,7 @@ namespace UnityEngine
         /// <summary>Clears the whole world, as a fresh start of the player.</summary>
         public static void Reset(int seed)
         {
+            foreach (GameObject go in Objects.ToList()) DestroyNow(go);
             Objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear();
             invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); methodCache.Clear();
             pendingLevel = null; loading = false; fixedAccumulator = 0; FrameCount = 0; QuitRequested = false;
