@@ -63,6 +63,64 @@ public sealed class Play : IDisposable
         "call MainMenuManager SelectKnight", "click MainMenuManager", "frames 2"
     };
 
+    static readonly string[] Tips =
+    {
+        "tutorialStart", "tutorialCharacter", "tutorialItem", "tutorialTipAbility", "tutorialTipPotion", "tutorialTipAngel",
+        "tutorialTipAir", "tutorialTipChest", "tutorialTipTooltip", "tutorialTipShop", "tutorialTipDeco",
+        "tutorialViral1", "tutorialViral2", "tutorialViral3", "tutorialViral4", "tutorialViral5"
+    };
+
+    /// <summary>Boots, marks every tip as seen (unless tips are wanted) and starts a new game.</summary>
+    public void NewGame(string mode = "StoryNewGame", string hero = "SelectKnight", bool tips = false)
+    {
+        Run("frames 1");
+        if (!tips) foreach (string t in Tips) Save(t, "1");
+        Run("frames 1", "call MainMenuManager ClickNewGame", "call MainMenuManager " + mode, "call MainMenuManager " + hero);
+        if (Active("ArtifactPanel") != null) Run("call MainMenuManager EquipArtifactOK");
+        if (mode == "StoryNewGame") Run("click MainMenuManager");
+        Run("seconds 1");
+    }
+
+    public static System.Collections.Generic.IEnumerable<T> All<T>() where T : Component { return Engine.ActiveComponents<T>(); }
+
+    /// <summary>A monster of that database row walking in at x, as GameManager.PickupMonster places one.</summary>
+    public static MonsterManager Monster(float x, int row = 0, float y = -155)
+    {
+        GameObject m = GameManager.Instance.monsterPool.pop();
+        m.transform.localPosition = new Vector3(x, y, -2);
+        m.transform.localEulerAngles = new Vector3(0, 0, -180);
+        m.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        m.GetComponent<MonsterManager>().SetData(GameManager.Instance.monsterArray[row], 0);
+        m.GetComponent<MonsterManager>().UpdateSpeed();
+        m.SetActive(true);
+        return m.GetComponent<MonsterManager>();
+    }
+
+    /// <summary>A decoration of type 0 at x, as GameManager.PickupDeco places one.</summary>
+    public static DecoManager Deco(float x)
+    {
+        GameObject d = GameManager.Instance.decoPool.pop();
+        d.transform.localPosition = new Vector3(x, -155, -1);
+        d.GetComponent<DecoManager>().UpdateSpeed();
+        d.GetComponent<DecoManager>().DisableEnter();
+        d.GetComponent<DecoManager>().SetDecoType(0);
+        d.SetActive(true);
+        return d.GetComponent<DecoManager>();
+    }
+
+    public static TreasureManager Chest(float x)
+    {
+        GameObject t = GameManager.Instance.treasurePool.pop();
+        t.transform.localPosition = new Vector3(x, -155, 0);
+        t.GetComponent<TreasureManager>().UpdateSpeed();
+        t.GetComponent<TreasureManager>().SetIsOpend(false);
+        t.SetActive(true);
+        return t.GetComponent<TreasureManager>();
+    }
+
+    /// <summary>The texts of the pickup messages on screen.</summary>
+    public string Messages() { return string.Join("\n", Run("show").Split('\n').Where(l => l.Contains("Message(Clone)/Label: "))); }
+
     public void Dispose()
     {
         Console.SetOut(console);

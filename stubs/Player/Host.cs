@@ -66,11 +66,13 @@ namespace Player
                 case "key": Input.PressKey(w[1]); Frames(1); break;
                 case "tap": Input.PressMouse(); Frames(1); break;
                 case "swipe":
-                    Input.SetTouches(new Touch
-                    {
-                        fingerId = 0, phase = TouchPhase.Moved,
-                        position = new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture))
-                    });
+                    // The finger comes in from above the screen, moves over the point and lifts.
+                    float x = float.Parse(w[1], CultureInfo.InvariantCulture), y = float.Parse(w[2], CultureInfo.InvariantCulture);
+                    Input.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(x, y + 10) });
+                    Frames(1);
+                    Input.SetTouches(new Touch { phase = TouchPhase.Moved, position = new Vector2(x, y) });
+                    Frames(1);
+                    Input.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(x, y) });
                     Frames(1);
                     break;
                 case "pause": Engine.SendPause(true); break;

@@ -224,16 +224,17 @@ namespace UnityEngine
 
     public class AnimationState { public float speed = 1f; }
 
-    /// <summary>Clips are art: Play records the clip asked for and nothing is ever playing.</summary>
+    /// <summary>Clips are art: Play records the clip asked for; a clip counts as playing until it is stopped.</summary>
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        readonly HashSet<string> playing = new HashSet<string>();
         public string lastPlayed;
-        public bool isPlaying => false;
-        public bool IsPlaying(string name) { return false; }
-        public bool Play() { lastPlayed = "default"; return true; }
-        public bool Play(string name) { lastPlayed = name; return true; }
-        public void Stop(string name) { }
+        public bool isPlaying => playing.Count > 0;
+        public bool IsPlaying(string name) { return playing.Contains(name); }
+        public bool Play() { return Play("default"); }
+        public bool Play(string name) { lastPlayed = name; playing.Add(name); return true; }
+        public void Stop(string name) { playing.Remove(name); }
         public AnimationState this[string name]
         {
             get
