@@ -45,7 +45,7 @@ public sealed class Play : IDisposable
         return line?.Substring(line.IndexOf(path + ": ") + path.Length + 2).TrimEnd('\r');
     }
 
-    public static GameObject Active(string name) { return Engine.FindActive(name); }
+    public static GameObject Active(string path) { return Host.Find(path); }
 
     public string Pref(string key) { return EncryptedPlayerPrefs.GetString(key, null); }
 

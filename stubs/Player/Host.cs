@@ -86,9 +86,15 @@ namespace Player
             }
         }
 
+        /// <summary>The first active object with that name, or whose path ends in that path.</summary>
+        public static GameObject Find(string path)
+        {
+            return Engine.ActiveComponents<Transform>().FirstOrDefault(t => ("/" + PathOf(t)).EndsWith("/" + path))?.gameObject;
+        }
+
         static void Send(string objectName, string method, object arg)
         {
-            GameObject go = Engine.FindActive(objectName);
+            GameObject go = Find(objectName);
             if (go == null) { Console.WriteLine("no active object " + objectName); return; }
             if (!Engine.Call(go, method, arg)) Console.WriteLine(objectName + " has no " + method);
         }

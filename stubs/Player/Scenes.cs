@@ -241,6 +241,9 @@ namespace Player
             shop.objPotionPanel = gm.objPotionPanel = Obj("PotionPanel", shopRoot.transform, false);
             shop.objMonsterPanel = Obj("MonsterPanel", shopRoot.transform, false);
             shop.objMonsterTab = gm.objMonsterTab = Obj("MonsterTab", shopRoot.transform);
+            shop.objCharTab = Obj("CharTab", shopRoot.transform);
+            shop.objItemTab = Obj("ItemTab", shopRoot.transform);
+            shop.objPotionTab = Obj("PotionTab", shopRoot.transform);
             foreach (GameObject panel in new[] { shop.objCharPanel, shop.objChar2Panel })
                 foreach (string stat in new[] { "strLabel", "dexLabel", "intLabel", "hpLabel" })
                     Obj(stat, panel.transform).AddComponent<CharacterTooltip>();
@@ -272,8 +275,10 @@ namespace Player
             PrefabChild(gm.objMessage, "background");
             gm.objFood = Prefab("Food", "Food", 180, typeof(FoodManager), typeof(Renderer), typeof(Collider), typeof(Rigidbody));
 
-            var skills = Obj("SkillManager", root).AddComponent<SkillManager>();
-            var everyplay = Obj("EveryplayManager", root).AddComponent<EveryplayManager>();
+            gm.objArtifact = Obj("objArtifact", root, false);
+            gm.objArtifact.AddComponent<ArtifactManager>();
+            Obj("SkillManager", root).AddComponent<SkillManager>();
+            Obj("EveryplayManager", root).AddComponent<EveryplayManager>();
             Obj("tnkhandler").AddComponent<TnkManager>();
             Obj("NasManager").AddComponent<NasManager>();
 
