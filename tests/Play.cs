@@ -12,6 +12,7 @@ using Xunit;
 public sealed class Play : IDisposable
 {
     readonly StringWriter output = new StringWriter();
+    bool threw;
     readonly TextWriter console = Console.Out;
     public readonly string Prefs;
     public Host Host { get; private set; }
@@ -28,6 +29,7 @@ public sealed class Play : IDisposable
     {
         output.GetStringBuilder().Clear();
         foreach (string c in commands) Host.Run(c);
+        threw |= output.ToString().Contains("Exception");
         return output.ToString();
     }
 
@@ -124,6 +126,7 @@ public sealed class Play : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        Assert.False(threw || output.ToString().Contains("Exception"), "a script threw: " + output);
         foreach (string f in Directory.GetFiles(Path.GetDirectoryName(Prefs), Path.GetFileNameWithoutExtension(Prefs) + "*")) File.Delete(f);
     }
 }

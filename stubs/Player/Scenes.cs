@@ -168,6 +168,7 @@ namespace Player
             gm.objBreaktime = Obj("BreakTime", hud.transform, false);
             GameObject speedPanel = Obj("SpeedPanel", hud.transform);
             foreach (string speed in new[] { "1xButton", "2xButton", "3xButton" }) Obj(speed, speedPanel.transform);
+            Obj("Texture", speedPanel.transform.Find("3xButton"));
             GameObject hpButton = At(Obj("HPPotionButton", hud.transform), 400, -300);
             GameObject mpButton = At(Obj("ManaPotionButton", hud.transform), 500, -300);
             At(Obj("WSkillButton", hud.transform), 300, -300);
@@ -181,6 +182,7 @@ namespace Player
             Obj("Rainfall", weather.transform, false);
             Obj("Snowfall", weather.transform, false);
             gm.objGoButton = Obj("GoButton", hud.transform);
+            gm.objRemoveAds = Obj("RemoveAdsButton", hud.transform);
             gm.killLabel = Label<UILabel>("KillLabel", hud.transform);
             gm.killLabel.gameObject.SetActive(false);
             gm.hitLabel = Label<UILabel>("HitLabel", hud.transform);
@@ -275,6 +277,13 @@ namespace Player
             PrefabChild(gm.objMessage, "background");
             gm.objFood = Prefab("Food", "Food", 180, typeof(FoodManager), typeof(Renderer), typeof(Collider), typeof(Rigidbody));
 
+            // The ending holds both endings; the bad one shows unless the good one replaces it.
+            gm.objEnding = Obj("objEnding", root, false);
+            gm.objBadEnding = Obj("objBadEnding", gm.objEnding.transform);
+            gm.objBadEnding.AddComponent<UILabel>();
+            Label<UILabel>("Label", gm.objBadEnding.transform);
+            gm.objRealEnding = Obj("objRealEnding", gm.objEnding.transform, false);
+            gm.objRealEnding.AddComponent<UILabel>();
             gm.objArtifact = Obj("objArtifact", root, false);
             gm.objArtifact.AddComponent<ArtifactManager>();
             Obj("SkillManager", root).AddComponent<SkillManager>();
