@@ -32,7 +32,6 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         bool loaded;
-        public static int Shown;
         public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) { loaded = true; }
         public bool IsLoaded() { return loaded; }
@@ -40,7 +39,6 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            Shown++;
             Console.WriteLine("[AdMob] interstitial shown");
             Engine.SendPause(true);
             Engine.SendPause(false);

@@ -6,8 +6,6 @@ using Xunit;
 
 public class FlowTests
 {
-    static void Die(Play play) { CharacterManager.Instance.Hitted(100000); play.Run("frames 1"); }
-
     static void Continue(Play play, params string[] saved)
     {
         play.Run("frames 1");
@@ -24,7 +22,7 @@ public class FlowTests
     {
         using var play = new Play();
         Continue(play, "monLv", "5", "curscore", "800");
-        Die(play);
+        play.Die();
         Assert.NotNull(Play.Active("GameOver/WatchButton"));
         Assert.Equal("3", play.Pref("monLv"));
         Assert.Equal("0", play.Pref("curscore"));
@@ -75,7 +73,7 @@ public class FlowTests
         using var play = new Play();
         play.NewGame("EndlessNewGame");
         CharacterManager.Instance.SetHPMax(1000000);
-        CharacterManager.Instance.SetCurHP(1000000);
+        play.Run("call Character SetCurHP 1000000");
         play.Run("call Character ClickGoStop", "seconds 10");
         Assert.Matches(@"^\d+m$", play.Label("MainUI/Distance"));
         Assert.True(int.Parse(play.Label("MainUI/Distance").TrimEnd('m')) >= 90);
@@ -95,8 +93,8 @@ public class FlowTests
     {
         using var play = new Play();
         play.NewGame("EndlessNewGame");
-        CharacterManager.Instance.AddGem(4);
-        Die(play);
+        play.Run("call Character AddGem 4");
+        play.Die();
         Assert.Equal("new", play.Pref("GameState"));
         play.Run("call GameManager Retry", "frames 2");
         Assert.True(GameManager.Instance.isEndlessMode);
@@ -110,7 +108,7 @@ public class FlowTests
         using var play = new Play(seed: 2);
         Continue(play, "monLv", "30", "artifact", "10000000000000000000");
         CharacterManager.Instance.SetHPMax(1000000);
-        CharacterManager.Instance.SetCurHP(1000000);
+        play.Run("call Character SetCurHP 1000000");
         play.Run("call Character ClickGoStop");
         MonsterManager dragon = null;
         for (int i = 0; i < 120 && dragon == null; i++)
@@ -193,7 +191,7 @@ public class FlowTests
         play.Run("call GameManager CloseShop", "call GameManager DisablePause", "call GameManager ActiveTutorialItem", "call GameManager AcceptTutorialItem");
         Assert.NotNull(Play.Active("ItemPanel"));
         play.Run("call GameManager CloseShop", "call GameManager DisablePause");
-        CharacterManager.Instance.SetCurHP(50);
+        play.Run("call Character SetCurHP 50");
         play.Run("call GameManager ActiveTutorialTipPotion", "call GameManager AcceptTutorialPotion");
         Assert.Equal("100/100", play.Label("MainUI/HP"));
         Assert.Equal("1", play.Pref("tutorialTipPotion"));
@@ -219,7 +217,7 @@ public class FlowTests
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
+        play.Die();
         string output = play.Run("call GameManager ShowUnityAds");
         Assert.Contains("rewarded video played to the end", output);
         Assert.Contains("You got gems!", play.Messages());
@@ -251,7 +249,7 @@ public class FlowTests
     {
         using var play = new Play(language: "Korean");
         play.NewGame();
-        Die(play);
+        play.Die();
         Assert.NotNull(Play.Active("GameOver/FreeGem1"));
         Assert.Contains("[Tnk] offer wall opened", play.Run("call GameManager ClickOfferwall_2"));
         play.Run("call tnkhandler onReturnQueryPoint 3", "call tnkhandler onVideoCompleted False");
@@ -271,7 +269,7 @@ public class FlowTests
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
+        play.Die();
         Assert.Null(Play.Active("GameOver/FreeGem1"));
     }
 
@@ -280,7 +278,7 @@ public class FlowTests
     {
         using var play = new Play();
         play.NewGame();
-        CharacterManager.Instance.AddGem(20);
+        play.Run("call Character AddGem 20");
         play.Run("call Character UpStr", "call Character BuyHPPotion", "call GameManager AddGold 300", "call GameManager AddScore 0", "seconds 2.5");
         play.Run("call GameManager GotoMainMenu", "frames 1");
         play.Restart();

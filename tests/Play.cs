@@ -83,6 +83,9 @@ public sealed class Play : IDisposable
         Run("seconds 1");
     }
 
+    /// <summary>A blow no hero survives.</summary>
+    public void Die() { Run("call Character Hitted 100000", "frames 1"); }
+
     public static System.Collections.Generic.IEnumerable<T> All<T>() where T : Component { return Engine.ActiveComponents<T>(); }
 
     /// <summary>A monster of that database row walking in at x, as GameManager.PickupMonster places one.</summary>

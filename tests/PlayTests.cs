@@ -226,7 +226,7 @@ public class PlayTests
         Assert.Contains("You need a key.", play.Messages());
         Assert.False(chest.IsOpend());
 
-        CharacterManager.Instance.AddKey(1);
+        play.Run("call Character AddKey 1");
         play.Run("press Treasure(Clone)");
         Assert.True(chest.IsOpend());
         Assert.Equal("0", play.Label("Key/Label"));
@@ -290,7 +290,7 @@ public class PlayTests
         play.Run("call Character ClickHPPotion", "call Character ClickManaPotion");
         Assert.Contains("HP is full.", play.Messages());
         Assert.Contains("MP is full.", play.Messages());
-        CharacterManager.Instance.SetCurHP(40);
+        play.Run("call Character SetCurHP 40");
         play.Run("call Character ClickHPPotion");
         Assert.Equal("90/100", play.Label("MainUI/HP"));
         Assert.Equal("0", play.Label("HPPotionButton/Label"));
@@ -303,7 +303,7 @@ public class PlayTests
         play.NewGame();
         play.Run("call Character BuyHPPotion");
         Assert.Contains("Not enough gems.", play.Messages());
-        CharacterManager.Instance.AddGem(10);
+        play.Run("call Character AddGem 10");
         play.Run("call Character BuyHPPotion", "call Character BuyManaPotion");
         Assert.Equal("2", play.Label("HPPotionButton/Label"));
         Assert.Equal("2", play.Label("ManaPotionButton/Label"));
@@ -321,7 +321,7 @@ public class PlayTests
     {
         using var play = new Play();
         play.NewGame();
-        CharacterManager.Instance.SetCurHP(1);
+        play.Run("call Character SetCurHP 1");
         play.Run("call Character ClickGoStop", "seconds 8");
         Assert.Equal(CharacterManager.CharState.DEAD, CharacterManager.Instance.GetState());
         Assert.False(GameManager.Instance.IsScroll());

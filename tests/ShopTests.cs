@@ -9,14 +9,12 @@ public class ShopTests
     static string Color(string path) { return ((Color32)Play.Active(path).GetComponent<UISprite>().color).ToString(); }
     const string Active = "RGBA(83, 167, 171, 255)", Inactive = "RGBA(98, 95, 95, 255)";
 
-    static void Die(Play play) { CharacterManager.Instance.Hitted(100000); play.Run("frames 1"); }
-
     [Fact]
     public void TheShopOpensFromTheGameOverSwitchesTabsAndClosesWithEscape()
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
+        play.Die();
         play.Run("call GameManager OpenShop");
         Assert.Equal(GameManager.GameState.SHOP, GameManager.Instance.GetState());
         play.Run("call ShopManager ClickItemTab");
@@ -41,11 +39,11 @@ public class ShopTests
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
+        play.Die();
         play.Run("call GameManager OpenShop");
         play.Run("call Character UpStr");
         Assert.Contains("Not enough gems.", play.Messages());
-        CharacterManager.Instance.AddGem(100);
+        play.Run("call Character AddGem 100");
         play.Run("call Character UpStr", "call Character UpDex", "call Character UpInt", "call Character UpEnd");
         var c = CharacterManager.Instance;
         var table = GameManager.Instance.charArray;
@@ -76,7 +74,7 @@ public class ShopTests
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
+        play.Die();
         play.Run("call GameManager OpenShop", "call ShopManager ClickItemTab", "call ItemTabManager SelectWeapon", "call ItemTabManager ClickUp");
         Assert.Contains("Not enough gold.", play.Messages());
         play.Run("call GameManager AddGold 13500", "call ItemTabManager ClickUp");
@@ -106,7 +104,7 @@ public class ShopTests
         using var play = new Play();
         play.NewGame();
         CharacterManager.Instance.SetWeaponID(2010);
-        Die(play);
+        play.Die();
         play.Run("call GameManager OpenShop", "call ShopManager ClickItemTab", "call ItemTabManager SelectWeapon", "call ItemTabManager ClickUp");
         Assert.Contains("No better item.", play.Messages());
         Assert.Equal("0 G", play.Label("ItemPanel/Money/Label"));
@@ -117,8 +115,8 @@ public class ShopTests
     {
         using var play = new Play();
         play.NewGame();
-        Die(play);
-        CharacterManager.Instance.AddGem(100);
+        play.Die();
+        play.Run("call Character AddGem 100");
         play.Run("call GameManager OpenShop");
         foreach (string up in new[] { "UpStr", "UpStr", "UpStr", "UpStr", "UpDex", "UpDex", "UpDex", "UpInt", "UpInt", "UpInt" })
             play.Run("call Character " + up);
@@ -189,7 +187,7 @@ public class ShopTests
         OwnFirstArtifact(play);
         play.NewGame();
         typeof(GameManager).GetField("countAppearChest", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameManager.Instance, 11);
-        CharacterManager.Instance.AddKey(1);
+        play.Run("call Character AddKey 1");
         Play.Chest(300);
         play.Run("press Treasure(Clone)");
         Assert.True(GameManager.Instance.HaveChestArtifact());

@@ -25,7 +25,6 @@ namespace UnityEngine
         static float fixedAccumulator;
 
         public static bool QuitRequested { get; internal set; }
-        public static int FrameCount { get; private set; }
 
         /// <summary>Clears the whole world, as a fresh start of the player.</summary>
         public static void Reset(int seed)
@@ -33,7 +32,7 @@ namespace UnityEngine
             foreach (GameObject go in Objects.ToList()) DestroyNow(go);
             Objects.Clear(); behaviours.Clear(); pendingAwake.Clear(); coroutines.Clear();
             invokes.Clear(); destroyQueue.Clear(); scenes.Clear(); methodCache.Clear();
-            pendingLevel = null; loading = false; fixedAccumulator = 0; FrameCount = 0; QuitRequested = false;
+            pendingLevel = null; loading = false; fixedAccumulator = 0; QuitRequested = false;
             Time.Reset(); Input.Clear(); Physics.Reset(); Application.loadedLevelName = string.Empty;
             Random.InitState(seed);
             foreach (Action reset in StaticResets) reset();
@@ -100,7 +99,6 @@ namespace UnityEngine
         /// <summary>One frame of 1/60 s: Start, Update, coroutines and timers, fixed steps, LateUpdate.</summary>
         public static void Frame()
         {
-            FrameCount++;
             Time.BeginFrame(1f / 60f);
             foreach (MonoBehaviour b in behaviours.ToList())
                 if (Runs(b) && !b.started) { b.started = true; Call(b, "Start"); }

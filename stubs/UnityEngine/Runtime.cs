@@ -25,7 +25,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Tab, F5, Alpha0, Alpha1, Alpha2, Alpha9 }
+    public enum KeyCode { None, Escape, F5 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -47,12 +47,7 @@ namespace UnityEngine
         public static void SetTouches(params Touch[] t) { touches = t; }
         internal static void Clear() { keys.Clear(); mouseDown = false; touches = new Touch[0]; }
 
-        static string KeyName(KeyCode k)
-        {
-            string n = k.ToString();
-            return n.StartsWith("Alpha") ? n.Substring(5) : n.ToLowerInvariant();
-        }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(KeyName(key)); }
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key.ToString().ToLowerInvariant()); }
         public static bool GetKeyDown(string name) { return keys.Contains(name.ToLowerInvariant()); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
     }
@@ -199,11 +194,9 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool mute;
-        public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
+        public void Play() { }
+        public void Stop() { }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public class Material
@@ -271,14 +264,13 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
     }
 
-    public class Collider : Component { public bool enabled = true; }
+    public class Collider : Component { }
     public class Collider2D : Component { }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
         public float mass = 1f;
         public float drag;
         internal Vector3 force;
@@ -298,7 +290,7 @@ namespace UnityEngine
             foreach (GameObject go in Engine.Objects)
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is Collider col && col.enabled) list.Add(col);
+                        if (c is Collider col) list.Add(col);
             return list;
         }
 
@@ -323,7 +315,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 foreach (Rigidbody rb in go.components.OfType<Rigidbody>())
                 {
-                    if (rb.isKinematic) { rb.force = Vector3.zero; continue; }
                     rb.velocity += rb.force / rb.mass * dt;
                     rb.force = Vector3.zero;
                     if (rb.useGravity) rb.velocity += new Vector3(0, -9.81f, 0) * dt;
