@@ -10,7 +10,7 @@ public class CloudManager : MonoBehaviour {
 
 	private const string saveName = "savegame";
 
-	// Every saved value the game keeps.
+	// Every saved value of the player's progress; a purchase is the store's to restore.
 	private static readonly string[] saveKeys = {
 		"GameState", "GameMode", "SelectCharacter", "artifact", "highscore", "curscore", "monLv", "gold", "goldAmount",
 		"gem", "key", "hpPotion", "manaPotion", "str", "dex", "int", "end", "curHp", "curMp", "speed",
@@ -22,8 +22,7 @@ public class CloudManager : MonoBehaviour {
 		"SpellBookDestroyerLevel", "RingHealthLevel", "RingManaLevel", "FeatherGriffonLevel",
 		"CandlestickLuckLevel", "LampMagicLevel", "countDragonArtifact", "gradeCount",
 		"HaveDecoArtifact", "HaveDeathArtifact", "HaveChestArtifact", "HavePotionArtifact", "HaveTechnicArtifact",
-		"HaveSkyArtifact", "deathCount", "maxKill", "killTotal", "saveKingdom", "playTime", "clearTime", "distance",
-		"RemoveAds"
+		"HaveSkyArtifact", "deathCount", "maxKill", "killTotal", "saveKingdom", "playTime", "clearTime", "distance"
 	};
 
 	public static CloudManager Instance

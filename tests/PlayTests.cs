@@ -123,6 +123,18 @@ public class PlayTests
     }
 
     [Fact]
+    public void ABlowBelowTheDefenceStillCostsOneHpAndAStrongerOneTheDifference()
+    {
+        using var play = new Play();
+        play.NewGame();
+        int def = CharacterManager.Instance.GetDef();
+        play.Run("call Character Hitted " + def);
+        Assert.Equal("99/100", play.Label("MainUI/HP"));
+        play.Run("call Character Hitted " + (def + 40));
+        Assert.InRange(CharacterManager.Instance.GetCurHP(), 99 - 40 - 4, 99 - 40 - 1);
+    }
+
+    [Fact]
     public void DropsFlyToTheHudAndCount()
     {
         using var play = new Play();
