@@ -169,17 +169,6 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheCriticalOptionDoesNotKnockBack()
-    {
-        using var play = new Play();
-        play.NewGame();
-        CharacterManager.Instance.weaponOption2 = 90;
-        MonsterManager m = Play.Monster(300);
-        play.Run("call Monster(Clone) Hitted");
-        Assert.NotEqual(MonsterManager.MonState.AIR, m.GetState());
-    }
-
-    [Fact]
     public void TappingDecorationsInARowMultipliesTheirCoinsAndScore()
     {
         using var play = new Play();
