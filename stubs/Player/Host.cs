@@ -84,6 +84,7 @@ namespace Player
                 case "quit": Running = false; break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
+            if (Engine.QuitRequested) Running = false;
         }
 
         /// <summary>The first active object with that name, or whose path ends in that path.</summary>

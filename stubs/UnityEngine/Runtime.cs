@@ -294,9 +294,9 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Holds(Collider c, float x, float y)
+        internal static bool Holds(Transform t, float x, float y)
         {
-            Vector3 p = c.transform.position, s = c.transform.lossyScale;
+            Vector3 p = t.position, s = t.lossyScale;
             return Math.Abs(x - p.x) <= Math.Abs(s.x) / 2 && Math.Abs(y - p.y) <= Math.Abs(s.y) / 2;
         }
 
@@ -342,7 +342,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.MaxValue, -1); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask)
         {
-            Collider c = ActiveColliders().FirstOrDefault(x => Holds(x, ray.origin.x, ray.origin.y));
+            Collider c = ActiveColliders().FirstOrDefault(x => Holds(x.transform, ray.origin.x, ray.origin.y));
             hit = new RaycastHit { collider = c };
             return c != null;
         }
@@ -350,7 +350,10 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask, float minDepth, float maxDepth) { return null; }
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask, float minDepth, float maxDepth)
+        {
+            return Engine.ActiveComponents<Collider2D>().FirstOrDefault(c => Physics.Holds(c.transform, point.x, point.y));
+        }
     }
 
     public delegate void AndroidJavaRunnable();
