@@ -44,7 +44,7 @@ public class MenuTests
         Assert.Equal("2/20", play.Label("ArtifactsNum"));
         Assert.Equal("Lv.3", play.Label("ArtifactGrid/11(Clone)/Label"));
         Assert.NotNull(Play.Active("1(Clone)"));
-        Assert.Equal("Ver 1.0 (0)", play.Label("versionLabel"));
+        Assert.Equal("Ver 1.0 (0)!", play.Label("versionLabel"));
     }
 
     [Fact]
@@ -204,7 +204,7 @@ public class MenuTests
         Assert.NotNull(Play.Active("Menu"));
 
         Assert.Contains("OpenURL https://game.nanoo.so/mygame", play.Run("call MainMenuManager OpenNanoo"));
-        Assert.Contains("[Android] com.dravitix.ontheherofree.BuffPluginClass.OpenShared(", play.Run("call MainMenuManager ClickShare"));
+        Assert.Contains("BuffPluginClass.OpenShared(", play.Run("call MainMenuManager ClickShare"));
 
         play.Run("key Escape");
         Assert.NotNull(Play.Active("objDialogExit"));

@@ -68,7 +68,7 @@ namespace UnityEngine
     public static class Application
     {
         public static SystemLanguage systemLanguage = SystemLanguage.English;
-        public static string identifier = "com.dravitix.onthehero";
+        public static string identifier = "com.example.hero";
         public static string version = "1.0";
         public static int targetFrameRate;
         public static string loadedLevelName { get; internal set; } = string.Empty;
