@@ -125,7 +125,7 @@ public class ShopTests
         Assert.Contains("Squire", play.Messages());
     }
 
-    static void OwnFirstArtifact(Play play, int seed = 1)
+    static void OwnFirstArtifact(Play play)
     {
         play.Run("frames 1");
         play.Save("artifact", "10000000000000000000");
