@@ -11,9 +11,7 @@ public class FlowTests
         play.Run("frames 1");
         play.Save("GameState", "continue", "GameMode", "Story", "SelectCharacter", "1");
         play.Save(saved);
-        foreach (string tip in new[] { "tutorialTipDeco", "tutorialTipPotion", "tutorialTipAir", "tutorialTipChest", "tutorialViral1",
-            "tutorialViral2", "tutorialViral3", "tutorialViral4", "tutorialViral5" })
-            play.Save(tip, "1");
+        play.SeeAllTips();
         play.Run("call MainMenuManager ClickContinue", "seconds 1");
     }
 

@@ -72,11 +72,13 @@ public sealed class Play : IDisposable
         "tutorialViral1", "tutorialViral2", "tutorialViral3", "tutorialViral4", "tutorialViral5"
     };
 
+    public void SeeAllTips() { foreach (string t in Tips) Save(t, "1"); }
+
     /// <summary>Boots, marks every tip as seen (unless tips are wanted) and starts a new game.</summary>
     public void NewGame(string mode = "StoryNewGame", string hero = "SelectKnight", bool tips = false)
     {
         Run("frames 1");
-        if (!tips) foreach (string t in Tips) Save(t, "1");
+        if (!tips) SeeAllTips();
         Run("frames 1", "call MainMenuManager ClickNewGame", "call MainMenuManager " + mode, "call MainMenuManager " + hero);
         if (Active("ArtifactPanel") != null) Run("call MainMenuManager EquipArtifactOK");
         if (mode == "StoryNewGame") Run("click MainMenuManager");
