@@ -45,6 +45,19 @@ public class PlayTests
     }
 
     [Fact]
+    public void CloseGoAndShopHidesBothButtonsAndThePlayGoesOn()
+    {
+        using var play = new Play();
+        play.NewGame();
+        play.Run("call GameManager CloseGoAndShop", "seconds 1");
+        Assert.Null(Play.Active("GoButton"));
+        Assert.Null(Play.Active("ShopButton"));
+        Assert.NotNull(Play.Active("GameManager"));
+        play.Run("call GameManager EnableShopButton");
+        Assert.NotNull(Play.Active("ShopButton"));
+    }
+
+    [Fact]
     public void HoldToMoveMovesWhilePressedAndStopsOnRelease()
     {
         using var play = new Play();

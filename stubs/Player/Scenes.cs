@@ -129,6 +129,7 @@ namespace Player
             Obj("tnkhandler").AddComponent<TnkManager>();
 
             Placeholders(menu, option, version);
+            foreach (UILabel label in new[] { menu.labelErrorLock, menu.labelErrorCheat, menu.labelMessage }) label.gameObject.SetActive(false);
         }
 
         static GameObject Map(string name, float x)
@@ -183,6 +184,9 @@ namespace Player
             Obj("Snowfall", weather.transform, false);
             gm.objGoButton = Obj("GoButton", hud.transform);
             gm.objRemoveAds = Obj("RemoveAdsButton", hud.transform);
+            GameObject shopButton = Obj("ShopButton", hud.transform);
+            shopButton.AddComponent<Animation>();
+            gm.labelShop = Label<UILabel>("Label", shopButton.transform);
             gm.killLabel = Label<UILabel>("KillLabel", hud.transform);
             gm.killLabel.gameObject.SetActive(false);
             gm.hitLabel = Label<UILabel>("HitLabel", hud.transform);
