@@ -2,7 +2,7 @@
  * Keeps one AdMob controller alive across scenes and serves banner, interstitial and rewarded
  * video ads through it. The Instance getter reuses a scene object or creates one, so any caller
  * can reach it without setup. Start initializes the SDK, subscribes the rewarded-video handlers
- * and loads the first video. Each close loads the next video. A reward sets a flag that game code
+ * and loads the first video. Each close or failed load loads the next video. A reward sets a flag that game code
  * polls with IsRewarded and clears with FinishRewarded. Banner and interstitial objects exist only
  * after RequestBanner or RequestInterstitial has been called.
  */
@@ -85,7 +85,7 @@ public class AdmobManager : MonoBehaviour{
 		this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;			
 
 		// Only the first load happens here; every later load is started by
-		// HandleRewardBasedVideoClosed.
+		// HandleRewardBasedVideoClosed or HandleRewardBasedVideoFailedToLoad.
 		this.RequestRewardBasedVideo();
 
 
@@ -176,6 +176,8 @@ public class AdmobManager : MonoBehaviour{
 	{
 		print("HandleRewardBasedVideoFailedToLoad event received with message: "
 			+ args.Message);
+
+		this.RequestRewardBasedVideo();
 	}
 
 	public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)

@@ -472,7 +472,7 @@ public class CharacterManager : MonoBehaviour {
 		{
 			SetStr(GetStr() + 1);
 			SaveCharacter("str", GetStr());
-			normalAtk = GameManager.Instance.charArray[GetStr()].p_atk * (100 + GameManager.Instance.artifactAbility.meleeAttackRate) / 100;
+			normalAtk = GameManager.Instance.charArray[GetStr()].p_atk;
 			ShopManager.Instance.CharacterUpdate();
 			GameManager.Instance.AddGradeCount();
 
@@ -806,6 +806,9 @@ public class CharacterManager : MonoBehaviour {
 		else
 			lastDamage += UnityEngine.Random.Range(1, (int)(monAtk / 10.0f));
 
+		// 피해 흡수 적용
+		lastDamage = (int)(lastDamage * (100- (helmetOption2 + shoesOption2)) / 100.0f);
+
 		GameObject objDamage = FxManager.Instance.Play_Fx("FX_Attack", transform.position);
 		Vector3 temp = objDamage.transform.localPosition;
 		temp.x = -130.0f;
@@ -817,8 +820,6 @@ public class CharacterManager : MonoBehaviour {
 		SoundManager.Instance.Play_Effect_Sound("sfx_se_normal_hit_0" + UnityEngine.Random.Range(1, 4));
 		GameManager.Instance.PickupDamage(lastDamage, gameObject, false);
 
-		// 피해 흡수 적용
-		lastDamage = (int)(lastDamage * (100- (helmetOption2 + shoesOption2)) / 100.0f);
 		AddCurHP(-lastDamage);
 
 		SaveCharacter("curHp", GetCurHP());

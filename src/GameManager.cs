@@ -1280,6 +1280,7 @@ public class GameManager : MonoBehaviour {
                                         objTempTreasure.GetComponent<Renderer>().material.mainTexture = treasureTexture[0] as Texture;
                                         objTempTreasure.GetComponent<TreasureManager>().UpdateSpeed();
                                         objTempTreasure.GetComponent<TreasureManager>().SetIsOpend(false);
+                                        objTempTreasure.GetComponent<TreasureManager>().SetState(TreasureManager.TreasureState.MOVE);
                                         objTempTreasure.SetActive(true);
 
                                         if(!HaveChestArtifact()) {
@@ -2465,10 +2466,10 @@ public class GameManager : MonoBehaviour {
                 if(charArtifact[0] == 0 && charArtifact[1] == 0 && charArtifact[2] != 0) {
                         objTemp.transform.Find("1").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
                 }
-                if(charArtifact[1] == 0 && charArtifact[2] != 0) {
+                if(charArtifact[0] != 0 && charArtifact[1] == 0 && charArtifact[2] != 0) {
                         objTemp.transform.Find("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
                 }
-                if(charArtifact[1] != 0 && charArtifact[2] != 0) {
+                if(charArtifact[0] != 0 && charArtifact[1] != 0 && charArtifact[2] != 0) {
                         objTemp.transform.Find("2").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[1]-1] as Texture;
                         objTemp.transform.Find("3").GetComponent<UITexture>().mainTexture = artifactTexture[charArtifact[2]-1] as Texture;
                 }

@@ -423,7 +423,7 @@ public class ItemTabManager : MonoBehaviour {
 		int requireMoney = 0;
 		int tempWeaponID = CharacterManager.Instance.GetWeaponID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempWeaponID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(ShopManager.Instance.IsSameType(tempWeaponID, tempWeaponID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectWeapon();
 			return;
@@ -431,7 +431,7 @@ public class ItemTabManager : MonoBehaviour {
 		
 		int tempShieldID = CharacterManager.Instance.GetShieldID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempShieldID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(ShopManager.Instance.IsSameType(tempShieldID, tempShieldID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectShield();
 			return;
@@ -439,7 +439,7 @@ public class ItemTabManager : MonoBehaviour {
 		
 		int tempHelmetID = CharacterManager.Instance.GetHelmetID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempHelmetID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(ShopManager.Instance.IsSameType(tempHelmetID, tempHelmetID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectHelmet();
 			return;
@@ -447,7 +447,7 @@ public class ItemTabManager : MonoBehaviour {
 		
 		int tempArmorID = CharacterManager.Instance.GetArmorID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempArmorID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(ShopManager.Instance.IsSameType(tempArmorID, tempArmorID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectArmor();
 			return;
@@ -455,15 +455,23 @@ public class ItemTabManager : MonoBehaviour {
 		
 		int tempPantsID = CharacterManager.Instance.GetPantsID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempPantsID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(!GameManager.Instance.isEndlessMode && ShopManager.Instance.IsSameType(tempPantsID, tempPantsID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectPants();
 			return;
 		}
 		
+		int tempGlovesID = CharacterManager.Instance.GetGlovesID();
+		requireMoney = ShopManager.Instance.FindRequireMoney(tempGlovesID+1);
+		if(GameManager.Instance.isEndlessMode && ShopManager.Instance.IsSameType(tempGlovesID, tempGlovesID+1) && GameManager.Instance.CheckMoney(requireMoney))
+		{
+			SelectGloves();
+			return;
+		}
+		
 		int tempShoesID = CharacterManager.Instance.GetShoesID();
 		requireMoney = ShopManager.Instance.FindRequireMoney(tempShoesID+1);
-		if(GameManager.Instance.CheckMoney(requireMoney))
+		if(ShopManager.Instance.IsSameType(tempShoesID, tempShoesID+1) && GameManager.Instance.CheckMoney(requireMoney))
 		{
 			SelectShoes();
 			return;

@@ -207,6 +207,7 @@ public class MainMenuManager : MonoBehaviour
 			else if(objCharacterPanel.activeSelf)
 			{
 				objCharacterPanel.SetActive(false);
+				LoadGameState();
 			}
 			else
 				objDialogExit.SetActive(true);
@@ -522,6 +523,7 @@ public class MainMenuManager : MonoBehaviour
 		InitCharaterArtifact();
 		
 		gameMode = prevGameMode;
+		LoadGameState();
 	}
 
 	public void NewGame()

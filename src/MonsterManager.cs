@@ -304,6 +304,7 @@ public class MonsterManager : MonoBehaviour {
 					rate = 2;
 				}
 				hp = (int)(data.hp * rate);
+				hpMax = hp;
 			}
 		} else if(type == 1) {
 			isElite = true;

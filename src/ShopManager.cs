@@ -339,14 +339,15 @@ public class ShopManager : MonoBehaviour {
         GameObject objTemp = objStr.transform.Find("Money").gameObject;
         objTemp = objTemp.transform.Find("Label").gameObject;
 
+        // Loads charArray on first use, before any stat row indexes it.
+        if(GameManager.Instance.charArray == null)
+        {
+            GameManager.Instance.LoadChars();
+        }
+
         long temp = CharacterManager.Instance.GetStr() + 1;
         if (temp <= max)
         {
-            // Loads charArray on first use, before it is indexed.
-            if(GameManager.Instance.charArray == null)
-            {
-                GameManager.Instance.LoadChars();
-            }
             objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[(int)temp].strMoney.ToString();
         }
         else

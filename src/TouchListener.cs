@@ -47,7 +47,7 @@ public class TouchListener : MonoBehaviour
 						objectHit.SendMessage( "OnTouchDown", touch, SendMessageOptions.DontRequireReceiver );
 					}
 				break;
-				case TouchPhase.Canceled:
+				case TouchPhase.Ended:
 					bool containsCancel = trackedObjectList.Exists( trObj => trObj.touch.fingerId == touch.fingerId );
 					GameObject objCancel = containsCancel ? trackedObjectList.Find( trObj => trObj.touch.fingerId == touch.fingerId ).gameObject : null;
 					if( containsCancel )
@@ -75,6 +75,13 @@ public class TouchListener : MonoBehaviour
 					Ray tRay = parentCamera.ScreenPointToRay(tPos);
 					bool tHit = Physics.Raycast( tRay, out RaycastHit tHitInfo, parentCamera.farClipPlane, parentCamera.cullingMask );
 					GameObject objectPrev = tHit ? tHitInfo.collider.gameObject : null;
+					if( colliderMode == ColliderMode.Collider2D )
+					{
+						var prevCollider = Physics2D.OverlapPoint(parentCamera.ScreenToWorldPoint(tPos), parentCamera.cullingMask,
+						                                          transform.position.z + parentCamera.nearClipPlane,
+						                                          transform.position.z + parentCamera.farClipPlane);
+						objectPrev = (prevCollider != null) ? prevCollider.gameObject : null;
+					}
 					
 					// handle sendmessage OnTouchDrag, OnTouchDown, OnTouchUp
 					bool containsMove = trackedObjectList.Exists( trObj => trObj.touch.fingerId == touch.fingerId );
@@ -118,7 +125,7 @@ public class TouchListener : MonoBehaviour
 						objectHit.SendMessage( "OnTouchOver", touch, SendMessageOptions.DontRequireReceiver );
 					}
 				break;
-				case TouchPhase.Ended:
+				case TouchPhase.Canceled:
 					trackedObjectList.RemoveAll( trObj => trObj.touch.fingerId == touch.fingerId );
 				break;
 			}

@@ -33,9 +33,10 @@ public class TreasureManager : MonoBehaviour
             // 움직이게 만들기
             myTransform.Translate( Vector3.right * speed * Time.deltaTime);
 
-            if (myTransform.localPosition.x < -700.0f)
+            if (myTransform.localPosition.x < -700.0f && GetState() == TreasureState.MOVE)
             {
                 // 풀로 밀어 넣음
+                SetState(TreasureState.READY);
                 if (GameManager.Instance.IsGoldStone())
                 {
                     AchievementsManager.Instance.AddPassTreasure();

@@ -26,7 +26,7 @@ public class UVScroll : MonoBehaviour
                 GetComponent<Renderer>().materials[materialIndex].SetTextureOffset(textureName, uvOffset);
             }
 
-            distance += moveUnitDistance;
+            distance += moveUnitDistance * Time.deltaTime;
         }
         else if (GameManager.Instance != null && GameManager.Instance.IsScroll() == true)
         {
@@ -41,7 +41,7 @@ public class UVScroll : MonoBehaviour
                 GetComponent<Renderer>().materials[materialIndex].SetTextureOffset(textureName, uvOffset);
             }
 
-            distance += moveUnitDistance;
+            distance += moveUnitDistance * Time.deltaTime;
         }
 	}
 
@@ -77,5 +77,6 @@ public class UVScroll : MonoBehaviour
     public void SetSpeed(float x)
     {
         uvAnimationRate.x = x;
+        moveUnitDistance = GetUnitDistance();
     }
 }

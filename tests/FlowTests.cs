@@ -156,6 +156,18 @@ public class FlowTests
     }
 
     [Fact]
+    public void SavedKingdomsMakeTheDragonStrongerAndHisHpBarCountsFromHisFullHp()
+    {
+        using var play = new Play();
+        Continue(play, "monLv", "30", "saveKingdom", "2");
+        MonsterManager dragon = Play.Monster(300, 29);
+        Assert.Equal(GameManager.Instance.monsterArray[29].hp * 12 / 10, dragon.hp);
+        dragon.Hitted(0);
+        float fill = dragon.transform.Find("miniHpUI").Find("miniHpBar").GetComponent<UISprite>().fillAmount;
+        Assert.InRange(fill, 0.9f, 0.9999f);
+    }
+
+    [Fact]
     public void ADragonsDeathEffectGoesBackToItsOwnPool()
     {
         using var play = new Play();

@@ -121,6 +121,7 @@ public sealed class Play : IDisposable
         t.transform.localPosition = new Vector3(x, -155, 0);
         t.GetComponent<TreasureManager>().UpdateSpeed();
         t.GetComponent<TreasureManager>().SetIsOpend(false);
+        t.GetComponent<TreasureManager>().SetState(TreasureManager.TreasureState.MOVE);
         t.SetActive(true);
         return t.GetComponent<TreasureManager>();
     }

@@ -247,6 +247,12 @@ public class PlayTests
         Assert.Equal("chest_1_open", chest.GetComponent<Renderer>().material.mainTexture.name);
         play.Run("seconds 5");
         Assert.True(GameManager.Instance.GetHaveGold() > 0);
+
+        // Scrolled off the left edge, the chest goes back to the pool.
+        chest.transform.localPosition = new Vector3(-690, -155, 0);
+        play.Run("call Character ClickGoStop", "seconds 2");
+        Assert.False(chest.gameObject.activeSelf);
+        Assert.Same(chest.gameObject, GameManager.Instance.treasurePool.pop());
     }
 
     [Fact]

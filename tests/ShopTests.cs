@@ -222,5 +222,10 @@ public class ShopTests
         Assert.Equal(7, GameManager.Instance.artifactAbility.chanceManaRecover);
         Assert.Equal("3", Play.Active("Artifact/1").GetComponent<UITexture>().mainTexture.name);
         Assert.Contains("[Tooltip] 7% chance to recover 12% MP on a hit.", play.Run("press Artifact/2"));
+
+        // A strength point bought with the melee artifact on raises the attack by that bonus once.
+        play.Run("call Character AddGem 10", "call Character UpStr");
+        int weaponMin = GameManager.Instance.FindItem(CharacterManager.Instance.GetWeaponID()).data1;
+        Assert.Equal((GameManager.Instance.charArray[1].p_atk + weaponMin) * 130 / 100, CharacterManager.Instance.GetMinNoramlAtk());
     }
 }
