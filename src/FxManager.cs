@@ -13,7 +13,6 @@ public class FxManager : MonoBehaviour {
 	
 	List<GameObject> fxObjects = new List<GameObject>();
 	Object [] fxData = null;
-	static Dictionary<string, int> rp;
 	Dictionary<string, ObjectPool<GameObject>> fxLocalRes = new Dictionary<string, ObjectPool<GameObject>>();
 	
 	/// <summary>

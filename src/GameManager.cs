@@ -373,7 +373,6 @@ public class GameManager : MonoBehaviour {
         private int tempHitCount;
 	private StringBuilder sb = new StringBuilder();
 	private List<GameObject> objList = new List<GameObject>();
-        private static Dictionary<string, int> rq;
 
 
 	// Create Singleton

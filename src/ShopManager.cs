@@ -8,7 +8,6 @@
  * second character panel, and later character updates then work on that one.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ShopManager : MonoBehaviour {
     /// <summary>
@@ -58,9 +57,6 @@ public class ShopManager : MonoBehaviour {
     /// CharacterUpdate.
     /// </summary>
     Color32 LvUpColor = new Color32(19, 249, 0, 255);
-
-    private static Dictionary<string, int> sk;
-    private static Dictionary<string, int> sl;
 
     private void Awake()
     {
