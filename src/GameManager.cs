@@ -906,12 +906,12 @@ public class GameManager : MonoBehaviour {
 			labelTooltip.fontSize = 35;
 			labelArtifact.fontSize = 30;
 
-			((GameObject)objTutorial.transform.Find("Move").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
-			((GameObject)objTutorial.transform.Find("Potion").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
-			((GameObject)objTutorial.transform.Find("Shop").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
-			((GameObject)objTutorial.transform.Find("Skill").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
-			((GameObject)objTutorial.transform.Find("Key").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
-			((GameObject)objTutorial.transform.Find("Record").Find("Label").gameObject).GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Move").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Potion").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Shop").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Skill").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Key").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
+			objTutorial.transform.Find("Record").Find("Label").gameObject.GetComponent<UILabel> ().fontSize = 35;
 		}
                 labelArtifact.trueTypeFont = pickupFont;
 

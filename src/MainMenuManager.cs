@@ -984,7 +984,7 @@ public class MainMenuManager : MonoBehaviour
 	
 	private int GetIntClearTime(float data)
 	{
-		return (int)System.TimeSpan.FromSeconds((float)data).TotalMilliseconds;
+		return (int)System.TimeSpan.FromSeconds(data).TotalMilliseconds;
 	}
 	
 	private void CheckEveryPlay()

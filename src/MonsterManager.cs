@@ -125,7 +125,7 @@ public class MonsterManager : MonoBehaviour {
 				GetComponent<Rigidbody>().AddForce (Vector3.right * Random.Range(20, 100));
 			}
 			
-			hitDamage = (int)Random.Range(CharacterManager.Instance.GetMinNoramlAtk(), CharacterManager.Instance.GetMaxNormalAtk() + 1) - p_def;
+			hitDamage = Random.Range(CharacterManager.Instance.GetMinNoramlAtk(), CharacterManager.Instance.GetMaxNormalAtk() + 1) - p_def;
 			
 			foodType = 2;
 			ApplyNecklaceMana();
@@ -147,7 +147,7 @@ public class MonsterManager : MonoBehaviour {
 			ApplySpellBookDestroyer();
 			foodType = 3;
 		} else if(type == 2) {
-			hitDamage = (int)Random.Range(CharacterManager.Instance.GetMinNoramlAtk(), CharacterManager.Instance.GetMaxNormalAtk() + 1) - p_def;
+			hitDamage = Random.Range(CharacterManager.Instance.GetMinNoramlAtk(), CharacterManager.Instance.GetMaxNormalAtk() + 1) - p_def;
 			hitDamage = (int)(hitDamage / 3f);
 			foodType = 2;
 			PlayEffectAirAttack();
@@ -171,7 +171,7 @@ public class MonsterManager : MonoBehaviour {
 				}
 			}
 		} else if(type == 5) {
-			hitDamage = (int)(CharacterManager.Instance.GetSkillAtk() / 4) - m_def;
+			hitDamage = CharacterManager.Instance.GetSkillAtk() / 4 - m_def;
 			
 			if(GameManager.Instance.IsChance(20, 0)) {
 				delayMove = Time.time;
@@ -294,7 +294,7 @@ public class MonsterManager : MonoBehaviour {
 			atk = data.atk;
 			p_def = data.p_def;
 			m_def = data.m_def;
-			hp = (int)(data.hp);
+			hp = data.hp;
 			hpMax = hp;
 			drop_money = data.drop_money;
 
@@ -311,7 +311,7 @@ public class MonsterManager : MonoBehaviour {
 			atk = data.atk;
 			p_def = data.p_def;
 			m_def = data.m_def;
-			hp = (int)(data.hp * 3);
+			hp = data.hp * 3;
 			hpMax = hp;
 			drop_money = data.drop_money * 2;
 		}

@@ -341,10 +341,10 @@ public class ShopManager : MonoBehaviour {
             GameManager.Instance.LoadChars();
         }
 
-        long temp = CharacterManager.Instance.GetStr() + 1;
+        int temp = CharacterManager.Instance.GetStr() + 1;
         if (temp <= max)
         {
-            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[(int)temp].strMoney.ToString();
+            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[temp].strMoney.ToString();
         }
         else
         {
@@ -360,7 +360,7 @@ public class ShopManager : MonoBehaviour {
         temp = CharacterManager.Instance.GetDex() + 1;
         if (temp <= max)
         {
-            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[(int)temp].dexMoney.ToString();
+            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[temp].dexMoney.ToString();
         }
         else
         {
@@ -376,7 +376,7 @@ public class ShopManager : MonoBehaviour {
         temp = CharacterManager.Instance.GetInt() + 1;
         if (temp <= max)
         {
-            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[(int)temp].intMoney.ToString();
+            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[temp].intMoney.ToString();
         }
         else
         {
@@ -392,7 +392,7 @@ public class ShopManager : MonoBehaviour {
         temp = CharacterManager.Instance.GetEnd() + 1;
         if (temp <= max)
         {
-            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[(int)temp].hpMoney.ToString();
+            objTemp.GetComponent<UILabel>().text = GameManager.Instance.charArray[temp].hpMoney.ToString();
         }
         else
         {
@@ -779,12 +779,12 @@ public class ShopManager : MonoBehaviour {
         // above.
         int temp = int.Parse(objTemp.GetComponent<UILabel>().text);
         objTemp = objHP.transform.Find("Money").Find("Label").gameObject;
-        objTemp.GetComponent<UILabel>().text = ((int)(temp * 3)).ToString();
+        objTemp.GetComponent<UILabel>().text = (temp * 3).ToString();
 
         objTemp = objMana.transform.Find("ManaPotion").Find("Label").gameObject;
         temp = int.Parse(objTemp.GetComponent<UILabel>().text);
         objTemp = objMana.transform.Find("Money").Find("Label").gameObject;
-        objTemp.GetComponent<UILabel>().text = ((int)(temp * 2)).ToString();
+        objTemp.GetComponent<UILabel>().text = (temp * 2).ToString();
     }
 
     /// <summary>
