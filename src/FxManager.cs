@@ -66,7 +66,7 @@ public class FxManager : MonoBehaviour {
 	/// </summary>
 	ObjectPool<GameObject> CreatePool(Object obj, short cnt=30)
 	{
-		ObjectPool<GameObject> temp = new ObjectPool<GameObject>(cnt,
+		return new ObjectPool<GameObject>(cnt,
 		                                                         () => {
 			
 			GameObject go = GameObject.Instantiate(obj) as GameObject;
@@ -74,7 +74,6 @@ public class FxManager : MonoBehaviour {
 			go.SetActive(false);
 			return go;
 		});
-		return temp;
 	}
 	
 	public void LoadFx() {

@@ -796,8 +796,7 @@ public class ShopManager : MonoBehaviour {
         GameObject objHP = objPotionPanel.transform.Find("hpLabel").gameObject;
         GameObject objGem = objHP.transform.Find("Money").Find("Label").gameObject;
 
-        int temp = int.Parse(objGem.GetComponent<UILabel>().text);
-        return temp;
+        return int.Parse(objGem.GetComponent<UILabel>().text);
     }
 
     /// <summary>
@@ -808,8 +807,7 @@ public class ShopManager : MonoBehaviour {
         GameObject objMana = objPotionPanel.transform.Find("manaLabel").gameObject;
         GameObject objGem = objMana.transform.Find("Money").Find("Label").gameObject;
 
-        int temp = int.Parse(objGem.GetComponent<UILabel>().text);
-        return temp;
+        return int.Parse(objGem.GetComponent<UILabel>().text);
     }
 
     /// <summary>
