@@ -1899,10 +1899,10 @@ public class CharacterManager : MonoBehaviour {
 	{
 		SetSpeed(7, 1.0f);
 		EncryptedPlayerPrefs.SetInt("speed", 7);
-		Transform s = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
-		s.Find("1xButton").GetComponent<UISprite>().color = activeColor;
-		s.Find("2xButton").GetComponent<UISprite>().color = disableColor;
-		s.Find("3xButton").GetComponent<UISprite>().color = disableColor;
+		Transform speedPanel = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
+		speedPanel.Find("1xButton").GetComponent<UISprite>().color = activeColor;
+		speedPanel.Find("2xButton").GetComponent<UISprite>().color = disableColor;
+		speedPanel.Find("3xButton").GetComponent<UISprite>().color = disableColor;
 	}
 
 	public void ClickSpeed2x()
@@ -1910,10 +1910,10 @@ public class CharacterManager : MonoBehaviour {
 		SetSpeed(10, 2.0f / 1.4f);
 		EncryptedPlayerPrefs.SetInt("speed", 10);
 
-		Transform s = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
-		s.Find("1xButton").GetComponent<UISprite>().color = disableColor;
-		s.Find("2xButton").GetComponent<UISprite>().color = activeColor;
-		s.Find("3xButton").GetComponent<UISprite>().color = disableColor;
+		Transform speedPanel = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
+		speedPanel.Find("1xButton").GetComponent<UISprite>().color = disableColor;
+		speedPanel.Find("2xButton").GetComponent<UISprite>().color = activeColor;
+		speedPanel.Find("3xButton").GetComponent<UISprite>().color = disableColor;
 	}
 
 	public void ClickSpeed3x()
@@ -1922,10 +1922,10 @@ public class CharacterManager : MonoBehaviour {
 		{
 			SetSpeed(15, 3.0f / 1.4f);
 			EncryptedPlayerPrefs.SetInt("speed", 15);
-			Transform s = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
-			s.Find("1xButton").GetComponent<UISprite>().color = disableColor;
-			s.Find("2xButton").GetComponent<UISprite>().color = disableColor;
-			s.Find("3xButton").GetComponent<UISprite>().color = activeColor;
+			Transform speedPanel = GameManager.Instance.objMainUI.transform.Find("SpeedPanel");
+			speedPanel.Find("1xButton").GetComponent<UISprite>().color = disableColor;
+			speedPanel.Find("2xButton").GetComponent<UISprite>().color = disableColor;
+			speedPanel.Find("3xButton").GetComponent<UISprite>().color = activeColor;
 		}
 		else
 		{

@@ -194,10 +194,11 @@ public class GameManager : MonoBehaviour {
         private Vector3 Size64 = new Vector3 (64f, 64f, 64f);
         private Vector3 Size1 = new Vector3 (1.0f, 1.0f, 1.0f);
 
-        private Vector3 temp1;
-        private Vector3 temp2;
-        private Vector3 temp3;
-        private Vector3 temp4;
+        // Where TypeOne puts each button; TypeTwo swaps the potion buttons with the skill buttons.
+        private Vector3 hpPotionButtonPos;
+        private Vector3 manaPotionButtonPos;
+        private Vector3 wSkillButtonPos;
+        private Vector3 skillButtonPos;
 
 	// Coin /////////////////////////////////
         public UILabel coinLabel;
@@ -608,10 +609,10 @@ public class GameManager : MonoBehaviour {
 
 		// BUTTON OPTION
 
-		temp1 = objMainUI.transform.Find("HPPotionButton").localPosition;
-		temp2 = objMainUI.transform.Find("ManaPotionButton").localPosition;
-		temp3 = objMainUI.transform.Find("WSkillButton").localPosition;
-		temp4 = objMainUI.transform.Find("SkillButton").localPosition;
+		hpPotionButtonPos = objMainUI.transform.Find("HPPotionButton").localPosition;
+		manaPotionButtonPos = objMainUI.transform.Find("ManaPotionButton").localPosition;
+		wSkillButtonPos = objMainUI.transform.Find("WSkillButton").localPosition;
+		skillButtonPos = objMainUI.transform.Find("SkillButton").localPosition;
 
 		if(OptionManager.Instance.GetButtonOption() == 1) {
 			TypeOne ();
@@ -746,54 +747,54 @@ public class GameManager : MonoBehaviour {
 
                 if(Input.GetKeyDown("1"))
                 {
-                        int temp1 = UnityEngine.Random.Range(2001,2012);
-                        int temp2 = UnityEngine.Random.Range(2550,2561);
+                        int weaponID = UnityEngine.Random.Range(2001,2012);
+                        int shieldID = UnityEngine.Random.Range(2550,2561);
 
                         if(selectedChar == 2)
                         {
-                                temp1 += 1000;
+                                weaponID += 1000;
                         }
 
-                        CharacterManager.Instance.SetWeaponID(temp1);
-                        CharacterManager.Instance.SetShieldID(temp2);
+                        CharacterManager.Instance.SetWeaponID(weaponID);
+                        CharacterManager.Instance.SetShieldID(shieldID);
                 }
 
                 if(Input.GetKeyDown("9"))
                 {
-                        int temp1 = 2000;
+                        int weaponID = 2000;
                         if(selectedChar == 2)
                         {
-                                temp1 += 1000;
+                                weaponID += 1000;
                         }
 
-                        CharacterManager.Instance.SetWeaponID(temp1);
+                        CharacterManager.Instance.SetWeaponID(weaponID);
                         CharacterManager.Instance.SetShieldID(2549);
                 }
 
                 if(Input.GetKeyDown("2"))
                 {
-                        int temp1 = UnityEngine.Random.Range(2013,2022);
-                        int temp2 = UnityEngine.Random.Range(2562,2570);
+                        int weaponID = UnityEngine.Random.Range(2013,2022);
+                        int shieldID = UnityEngine.Random.Range(2562,2570);
 
                         if(selectedChar == 2)
                         {
-                                temp1 += 1000;
+                                weaponID += 1000;
                         }
 
-                        CharacterManager.Instance.SetWeaponID(temp1);
-                        CharacterManager.Instance.SetShieldID(temp2);
+                        CharacterManager.Instance.SetWeaponID(weaponID);
+                        CharacterManager.Instance.SetShieldID(shieldID);
                 }
 
 
                 if(Input.GetKeyDown("0"))
                 {
-                        int temp1 = 2012;
+                        int weaponID = 2012;
                         if(selectedChar == 2)
                         {
-                                temp1 += 1000;
+                                weaponID += 1000;
                         }
 
-                        CharacterManager.Instance.SetWeaponID(temp1);
+                        CharacterManager.Instance.SetWeaponID(weaponID);
                         CharacterManager.Instance.SetShieldID(2561);
                 }
 
@@ -1740,8 +1741,8 @@ public class GameManager : MonoBehaviour {
                 int digit = value.Length;
 
                 for(int i = 0; i < digit; i++) {
-                        bool temp1 = int.TryParse(value.Substring(i,1), out coin_count[i]);
-			if(!temp1) {
+                        bool parsed = int.TryParse(value.Substring(i,1), out coin_count[i]);
+			if(!parsed) {
 				UnityEngine.Debug.Log(amount);
 				UnityEngine.Debug.Log(temp);
 				UnityEngine.Debug.Log(value);
@@ -4053,27 +4054,27 @@ public class GameManager : MonoBehaviour {
         }
 
         public void TypeOne() {
-                objMainUI.transform.Find("HPPotionButton").localPosition = temp1;
-                objMainUI.transform.Find("ManaPotionButton").localPosition = temp2;
-                objMainUI.transform.Find("WSkillButton").localPosition = temp3;
-                objMainUI.transform.Find("SkillButton").localPosition = temp4;
+                objMainUI.transform.Find("HPPotionButton").localPosition = hpPotionButtonPos;
+                objMainUI.transform.Find("ManaPotionButton").localPosition = manaPotionButtonPos;
+                objMainUI.transform.Find("WSkillButton").localPosition = wSkillButtonPos;
+                objMainUI.transform.Find("SkillButton").localPosition = skillButtonPos;
 
-                temp1 = objMainUI.transform.Find("HPPotionButton").localPosition;
-                temp2 = objMainUI.transform.Find("ManaPotionButton").localPosition;
-                temp3 = objMainUI.transform.Find("WSkillButton").localPosition;
-                temp4 = objMainUI.transform.Find("SkillButton").localPosition;
+                hpPotionButtonPos = objMainUI.transform.Find("HPPotionButton").localPosition;
+                manaPotionButtonPos = objMainUI.transform.Find("ManaPotionButton").localPosition;
+                wSkillButtonPos = objMainUI.transform.Find("WSkillButton").localPosition;
+                skillButtonPos = objMainUI.transform.Find("SkillButton").localPosition;
         }
         
         public void TypeTwo() {
-                objMainUI.transform.Find("HPPotionButton").localPosition = temp3;
-                objMainUI.transform.Find("ManaPotionButton").localPosition = temp4;
-                objMainUI.transform.Find("WSkillButton").localPosition = temp1;
-                objMainUI.transform.Find("SkillButton").localPosition = temp2;
+                objMainUI.transform.Find("HPPotionButton").localPosition = wSkillButtonPos;
+                objMainUI.transform.Find("ManaPotionButton").localPosition = skillButtonPos;
+                objMainUI.transform.Find("WSkillButton").localPosition = hpPotionButtonPos;
+                objMainUI.transform.Find("SkillButton").localPosition = manaPotionButtonPos;
 
-                temp1 = objMainUI.transform.Find("WSkillButton").localPosition;
-                temp2 = objMainUI.transform.Find("SkillButton").localPosition;
-                temp3 = objMainUI.transform.Find("HPPotionButton").localPosition;
-                temp4 = objMainUI.transform.Find("ManaPotionButton").localPosition;
+                hpPotionButtonPos = objMainUI.transform.Find("WSkillButton").localPosition;
+                manaPotionButtonPos = objMainUI.transform.Find("SkillButton").localPosition;
+                wSkillButtonPos = objMainUI.transform.Find("HPPotionButton").localPosition;
+                skillButtonPos = objMainUI.transform.Find("ManaPotionButton").localPosition;
         }
 
 	// 스크린샷을 위한 테스트 코드
@@ -4318,16 +4319,16 @@ public class GameManager : MonoBehaviour {
 
 
 		if(OptionManager.Instance.GetButtonOption() == 1) {
-			temp1 = objMainUI.transform.Find("HPPotionButton").localPosition;
-			temp2 = objMainUI.transform.Find("ManaPotionButton").localPosition;
-			temp3 = objMainUI.transform.Find("WSkillButton").localPosition;
-			temp4 = objMainUI.transform.Find("SkillButton").localPosition;
+			hpPotionButtonPos = objMainUI.transform.Find("HPPotionButton").localPosition;
+			manaPotionButtonPos = objMainUI.transform.Find("ManaPotionButton").localPosition;
+			wSkillButtonPos = objMainUI.transform.Find("WSkillButton").localPosition;
+			skillButtonPos = objMainUI.transform.Find("SkillButton").localPosition;
 			TypeOne ();
 		} else {
-			temp3 = objMainUI.transform.Find("HPPotionButton").localPosition;
-			temp4 = objMainUI.transform.Find("ManaPotionButton").localPosition;
-			temp1 = objMainUI.transform.Find("WSkillButton").localPosition;
-			temp2 = objMainUI.transform.Find("SkillButton").localPosition;
+			wSkillButtonPos = objMainUI.transform.Find("HPPotionButton").localPosition;
+			skillButtonPos = objMainUI.transform.Find("ManaPotionButton").localPosition;
+			hpPotionButtonPos = objMainUI.transform.Find("WSkillButton").localPosition;
+			manaPotionButtonPos = objMainUI.transform.Find("SkillButton").localPosition;
 			TypeTwo();
 		}
 

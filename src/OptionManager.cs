@@ -156,59 +156,59 @@ public class OptionManager : MonoBehaviour {
 	}
 
 	void UpdateOption() {
-		Transform tOn = GameObject.Find("BGMOnButton").transform.Find("Background");
-		Transform ftOn = GameObject.Find("BGMOffButton").transform.Find("Background");
+		Transform bgmOn = GameObject.Find("BGMOnButton").transform.Find("Background");
+		Transform bgmOff = GameObject.Find("BGMOffButton").transform.Find("Background");
 		if(optionBGM == 1) {
-			tOn.GetComponent<UISprite>().color = OnColor;
-			ftOn.GetComponent<UISprite>().color = OffColor;
+			bgmOn.GetComponent<UISprite>().color = OnColor;
+			bgmOff.GetComponent<UISprite>().color = OffColor;
 		}
 		else {
-			tOn.GetComponent<UISprite>().color = OffColor;
-			ftOn.GetComponent<UISprite>().color = OnColor;
+			bgmOn.GetComponent<UISprite>().color = OffColor;
+			bgmOff.GetComponent<UISprite>().color = OnColor;
 		}
 
-		Transform ts = GameObject.Find("SFXOnButton").transform.Find("Background");
-		Transform ss = GameObject.Find("SFXOffButton").transform.Find("Background");
+		Transform sfxOn = GameObject.Find("SFXOnButton").transform.Find("Background");
+		Transform sfxOff = GameObject.Find("SFXOffButton").transform.Find("Background");
 		if(optionSFX == 1) {
-			ts.GetComponent<UISprite>().color = OnColor;
-			ss.GetComponent<UISprite>().color = OffColor;
+			sfxOn.GetComponent<UISprite>().color = OnColor;
+			sfxOff.GetComponent<UISprite>().color = OffColor;
 		}
 		else {
-			ts.GetComponent<UISprite>().color = OffColor;
-			ss.GetComponent<UISprite>().color = OnColor;
+			sfxOn.GetComponent<UISprite>().color = OffColor;
+			sfxOff.GetComponent<UISprite>().color = OnColor;
 		}
 
-		Transform tw = GameObject.Find("WeatherOnButton").transform.Find("Background");
-		Transform fw = GameObject.Find("WeatherOffButton").transform.Find("Background");
+		Transform weatherOn = GameObject.Find("WeatherOnButton").transform.Find("Background");
+		Transform weatherOff = GameObject.Find("WeatherOffButton").transform.Find("Background");
 		if(optionWeather == 1) {
-			tw.GetComponent<UISprite>().color = OnColor;
-			fw.GetComponent<UISprite>().color = OffColor;
+			weatherOn.GetComponent<UISprite>().color = OnColor;
+			weatherOff.GetComponent<UISprite>().color = OffColor;
 		}
 		else {
-			tw.GetComponent<UISprite>().color = OffColor;
-			fw.GetComponent<UISprite>().color = OnColor;
+			weatherOn.GetComponent<UISprite>().color = OffColor;
+			weatherOff.GetComponent<UISprite>().color = OnColor;
 		}
 			
-		Transform tt = GameObject.Find("LPRSButton").transform.Find("Background");
-		Transform ft = GameObject.Find("LSRPButton").transform.Find("Background");
+		Transform typeOne = GameObject.Find("LPRSButton").transform.Find("Background");
+		Transform typeTwo = GameObject.Find("LSRPButton").transform.Find("Background");
 		if(optionButton == 1) {
-			tt.GetComponent<UISprite>().color = OnColor;
-			ft.GetComponent<UISprite>().color = OffColor;
+			typeOne.GetComponent<UISprite>().color = OnColor;
+			typeTwo.GetComponent<UISprite>().color = OffColor;
 		}
 		else {
-			tt.GetComponent<UISprite>().color = OffColor;
-			ft.GetComponent<UISprite>().color = OnColor;
+			typeOne.GetComponent<UISprite>().color = OffColor;
+			typeTwo.GetComponent<UISprite>().color = OnColor;
 		}
 
-		Transform tv = GameObject.Find("VibrateOnButton").transform.Find("Background");
-		Transform fv = GameObject.Find("VibrateOffButton").transform.Find("Background");
+		Transform vibrateOn = GameObject.Find("VibrateOnButton").transform.Find("Background");
+		Transform vibrateOff = GameObject.Find("VibrateOffButton").transform.Find("Background");
 		if(optionVibrate == 1) {
-			tv.GetComponent<UISprite>().color = OnColor;
-			fv.GetComponent<UISprite>().color = OffColor;
+			vibrateOn.GetComponent<UISprite>().color = OnColor;
+			vibrateOff.GetComponent<UISprite>().color = OffColor;
 		}
 		else {
-			tv.GetComponent<UISprite>().color = OffColor;
-			fv.GetComponent<UISprite>().color = OnColor;
+			vibrateOn.GetComponent<UISprite>().color = OffColor;
+			vibrateOff.GetComponent<UISprite>().color = OnColor;
 		}
 	}
 
