@@ -72,15 +72,19 @@ public class TouchListener : MonoBehaviour
 						trackedTouchList.Find(trTch => trTch.fingerId == touch.fingerId ).position :
 						touch.position;
 					
-					Ray tRay = parentCamera.ScreenPointToRay(tPos);
-					bool tHit = Physics.Raycast( tRay, out RaycastHit tHitInfo, parentCamera.farClipPlane, parentCamera.cullingMask );
-					GameObject objectPrev = tHit ? tHitInfo.collider.gameObject : null;
+					GameObject objectPrev;
 					if( colliderMode == ColliderMode.Collider2D )
 					{
 						var prevCollider = Physics2D.OverlapPoint(parentCamera.ScreenToWorldPoint(tPos), parentCamera.cullingMask,
 						                                          transform.position.z + parentCamera.nearClipPlane,
 						                                          transform.position.z + parentCamera.farClipPlane);
 						objectPrev = (prevCollider != null) ? prevCollider.gameObject : null;
+					}
+					else
+					{
+						Ray tRay = parentCamera.ScreenPointToRay(tPos);
+						bool tHit = Physics.Raycast( tRay, out RaycastHit tHitInfo, parentCamera.farClipPlane, parentCamera.cullingMask );
+						objectPrev = tHit ? tHitInfo.collider.gameObject : null;
 					}
 					
 					// handle sendmessage OnTouchDrag, OnTouchDown, OnTouchUp
