@@ -67,7 +67,7 @@ public class FxManager : MonoBehaviour {
 	ObjectPool<GameObject> CreatePool(Object obj, short cnt=30)
 	{
 		return new ObjectPool<GameObject>(cnt,
-		                                                         () => {
+		                                  () => {
 			
 			GameObject go = GameObject.Instantiate(obj) as GameObject;
 			go.transform.parent = GameManager.Instance.objectPool.transform;
